@@ -17,16 +17,14 @@ namespace LicenseOptions
 
 		public object CreateLateBoundInstance(string assemblyName, string typeName)
 		{
-			object resultObject = null;
-
 			if (assemblyName == "")
 			{ 
-				return resultObject; 
+				return null; 
 			}
 
 			if (typeName == "")
 			{ 
-				return resultObject; 
+				return null; 
 			}
 
 			Assembly assembly = Assembly.Load(assemblyName);
